@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
-using WebHelp;
 using Xunit;
 
 namespace WebHelp.Tests

@@ -71,16 +71,14 @@ namespace System.Data.OleDb
 	{
 		public OleDbCommand SelectCommand { get; set; }
 
-		//填入名为srcTable的表,返回加入的行数
-		public int Fill(DataSet dataSet, string srcTable)
+		//把SelectCommand的行填入名为srcTable的表
+		public void Fill(DataSet dataSet, string srcTable)
 		{
 			DataTable table = dataSet.Tables[srcTable] ?? dataSet.Tables.Add(srcTable);
-			int before = table.Rows.Count;
 			using (SqliteDataReader reader = SelectCommand.Command.ExecuteReader())
 			{
 				table.Load(reader);
 			}
-			return table.Rows.Count - before;
 		}
 	}
 
