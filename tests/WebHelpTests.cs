@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Reflection;
 using Xunit;
 
 namespace WebHelp.Tests
@@ -96,16 +97,34 @@ namespace WebHelp.Tests
 		[Fact]
 		public void ExecuteUpdateThenExecuteGet()
 		{
-			new ADOHelper().ExecuteUpdate("INSERT INTO news VALUES(3,'c')");
-			DataTable table = new ADOHelper().ExecuteGet("SELECT * FROM news ORDER BY id").Tables["recordSet"];
+			ADOHelper helper = new ADOHelper();
+			helper.ExecuteUpdate("INSERT INTO news VALUES(3,'c')");
+			DataTable table = helper.ExecuteGet("SELECT * FROM news ORDER BY id").Tables["recordSet"];
 			Assert.Equal(3, table.Rows.Count);
 			Assert.Equal("c", table.Rows[2]["title"]);
+			//同一个实例可以接着再查
+			Assert.Equal(3, helper.ExecuteGet("SELECT * FROM news").Tables["recordSet"].Rows.Count);
 		}
 
 		[Fact]
 		public void ExecuteGetStrReadsFirstRowField()
 		{
-			Assert.Equal("2", new ADOHelper().ExecuteGetStr("SELECT id FROM news WHERE title='b'", "id"));
+			ADOHelper helper = new ADOHelper();
+			Assert.Equal("2", helper.ExecuteGetStr("SELECT id FROM news WHERE title='b'", "id"));
+			//查完即关闭连接,查询出错时也一样
+			Assert.True(IsClosed(helper));
+			Assert.ThrowsAny<Exception>(() => helper.ExecuteGetStr("SELECT id FROM news WHERE id=9", "id"));
+			Assert.True(IsClosed(helper));
+			Assert.ThrowsAny<Exception>(() => helper.ExecuteGet("SELECT id FROM nothing"));
+			Assert.True(IsClosed(helper));
+			Assert.ThrowsAny<Exception>(() => helper.ExecuteUpdate("DELETE FROM nothing"));
+			Assert.True(IsClosed(helper));
+		}
+
+		private static bool IsClosed(ADOHelper helper)
+		{
+			object con = typeof(ADOHelper).GetField("con", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper);
+			return ((OleDbConnection)con).State == ConnectionState.Closed;
 		}
 
 		[Fact]
@@ -121,6 +140,9 @@ namespace WebHelp.Tests
 			Assert.Equal(new[] { "a", "b" }, titles);
 			helper.DisposeD();
 			Assert.ThrowsAny<InvalidOperationException>(() => reader.Read());
+			//释放后同一个实例还能再读
+			Assert.True(helper.ExecuteRead("SELECT title FROM news").Read());
+			helper.DisposeD();
 		}
 	}
 }

@@ -14,6 +14,7 @@ namespace System.Data.OleDb
 	public class OleDbConnection : IDisposable
 	{
 		internal readonly SqliteConnection Connection;
+		private bool disposed;
 
 		public OleDbConnection(string connectionString)
 		{
@@ -25,8 +26,13 @@ namespace System.Data.OleDb
 			get { return Connection.State; }
 		}
 
+		//和OLE DB一样,释放过的连接不能再打开
 		public void Open()
 		{
+			if (disposed)
+			{
+				throw new InvalidOperationException("连接已释放");
+			}
 			Connection.Open();
 		}
 
@@ -38,6 +44,7 @@ namespace System.Data.OleDb
 		public void Dispose()
 		{
 			Connection.Dispose();
+			disposed = true;
 		}
 	}
 

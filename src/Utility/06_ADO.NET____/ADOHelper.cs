@@ -39,9 +39,12 @@ namespace WebHelp
 			{
 				throw new Exception("错误的SQL",SqlEx);
 			}
-			con.Close();
-			con.Dispose();
-			DisposeD();
+			finally
+			{
+				con.Close();
+				con.Dispose();
+				DisposeD();
+			}
 			return ds;
 		}
 
@@ -62,7 +65,10 @@ namespace WebHelp
 			{
 				throw new Exception("错误的SQL",SqlEx);
 			}	
-
+			finally
+			{
+				DisposeD();
+			}
 		}
 	
 
@@ -92,13 +98,16 @@ namespace WebHelp
 			{
 				OleDbCommand ocmd=new OleDbCommand(cmd,con);
 				ocmd.ExecuteNonQuery();
-				con.Close();
-				con.Dispose();
-				DisposeD();
 			}
 			catch(System.Data.SqlClient.SqlException SqlEx) //错误的SQL.
 			{
 				throw new Exception("错误的SQL",SqlEx);
+			}
+			finally
+			{
+				con.Close();
+				con.Dispose();
+				DisposeD();
 			}
 		}
 
@@ -165,8 +174,8 @@ namespace WebHelp
 				{
 					con.Close();
 					con.Dispose();
-					con = null;
 				}
+				con = new OleDbConnection(ConnectionString());
 			}  
 			catch (Exception e) 
 			{
