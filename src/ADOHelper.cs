@@ -77,13 +77,10 @@ namespace WebHelp
 		{
 			DRCheckConnection();
 
-			OleDbDataReader odr =null;
-
 			try
 			{
 				OleDbCommand ocmd = new OleDbCommand(cmd,con);
-				odr = ocmd.ExecuteReader();        
-				return odr; 	
+				return ocmd.ExecuteReader();
 			}
 			catch(System.Data.SqlClient.SqlException SqlEx) 
 			{
