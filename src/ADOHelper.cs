@@ -49,7 +49,7 @@ namespace WebHelp
 		}
 
 		//直接返回的是string类型
-		public string ExecuteGetStr(string cmd,string str)
+		public string ExecuteGetStr(string cmd,string column)
 		{
 			CheckConnection();
 			DataSet ds=new DataSet();
@@ -59,7 +59,7 @@ namespace WebHelp
 				OleDbDataAdapter da = new OleDbDataAdapter();
 				da.SelectCommand=ocmd;
 				da.Fill(ds,"recordSet");          
-				return Convert.ToString(ds.Tables[0].Rows[0][str]);
+				return Convert.ToString(ds.Tables[0].Rows[0][column]);
 			}
 			catch(System.Data.SqlClient.SqlException SqlEx) 
 			{
